@@ -618,7 +618,7 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
                 p => new ImpuestoCuenta
                 (
                     ImpuestoCuenta_section56: p.CFIVATIMPU_COD,
-                    ImpuestoCuenta_section56A: p.CFIVATIP_DES,
+                    ImpuestoCuenta_section56A: p.CFIVATIMPU_DES,
                     ImpuestoCuenta_section54: p.CFIVATIP_COD,
                     ImpuestoCuenta_section54A: p.CFIVATIP_DES
                 )

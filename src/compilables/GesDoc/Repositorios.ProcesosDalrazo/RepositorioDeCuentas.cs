@@ -5,8 +5,6 @@ using System.Linq;
 using Dalrazo.Bd.Servicios;
 using Dalrazo.CasosDeUso.Atributos;
 using Dalrazo.Filtros;
-using Dalrazo.Filtros.Ordenaciones;
-using Dalrazo.Filtros.Productores;
 using static Dalrazo.Bd.Enlace_gestion_docum_pkg;
 using static Dalrazo.GesDoc.Api.Repositorios.Abstracciones.IRepositorioDeCuentas;
 
