@@ -1,4 +1,5 @@
 using Dalrazo.Bd.Servicios;
+using Dalrazo.GesDoc.Api.Repositorios.Abstracciones;
 using Dalrazo.GesDoc.Ejemplo;
 using Dapper;
 using Microsoft.Extensions.DependencyInjection;
@@ -23,6 +24,10 @@ public abstract class Prueba : IDisposable
         ambito = host.Services.CreateScope();
         Ejecuta(File.ReadAllText("datos.sql"));
     }
+
+    protected IRepositorioDeClientes Clientes => Da<IRepositorioDeClientes>();
+
+    protected IRepositorioDeProveedores Proveedores => Da<IRepositorioDeProveedores>();
 
     protected T Da<T>() where T : notnull => ambito.ServiceProvider.GetRequiredService<T>();
 

@@ -5,9 +5,6 @@ namespace Dalrazo.GesDoc.Pruebas;
 
 public class PruebasDeEscritura : Prueba
 {
-    private IRepositorioDeClientes Clientes => Da<IRepositorioDeClientes>();
-    private IRepositorioDeProveedores Proveedores => Da<IRepositorioDeProveedores>();
-
     private IRepositorioDeClientes.Factura Factura(string p_factutipo_cod, int p_n_factura) =>
         Clientes.FacturasTodoDameLista("B00000001", null!, null!, null, null).Single(f => (f.Factura_section15, f.Factura_section16) == (p_factutipo_cod, p_n_factura));
 

@@ -7,9 +7,6 @@ namespace Dalrazo.GesDoc.Pruebas;
 
 public class PruebasDeLectura : Prueba
 {
-    private IRepositorioDeClientes Clientes => Da<IRepositorioDeClientes>();
-    private IRepositorioDeProveedores Proveedores => Da<IRepositorioDeProveedores>();
-
     [Fact]
     public void ElHostResuelveLosCincoRepositorios()
     {

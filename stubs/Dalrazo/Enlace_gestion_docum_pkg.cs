@@ -10,10 +10,10 @@ namespace Dalrazo.Bd;
 public static class Enlace_gestion_docum_pkg
 {
     /// <summary>Tipo de las facturas que crea CREAR_FACT_CF (contabilidad financiera).</summary>
-    public const string FACTUTIPO_FINANCIERO = "FIN";
+    private const string FACTUTIPO_FINANCIERO = "FIN";
 
     /// <summary>Tipo de las facturas que crea CREA_FACTURA a partir de albaranes (gestión).</summary>
-    public const string FACTUTIPO_GESTION = "GES";
+    private const string FACTUTIPO_GESTION = "GES";
 
     /// <summary>Condición de los registros de la empresa y el tipo (ventas o compras), con el alias que se dé.</summary>
     internal static string DeEmpresa(string p_alias = "")
@@ -31,11 +31,13 @@ public static class Enlace_gestion_docum_pkg
     private const string DeAsiento = "EMPGRUPO_COD = @p_empgrupo_cod AND EMP_COD = @p_emp_cod AND CFEJER_COD = @p_cfejer_cod"
         + " AND CFATODIARI_COD = @p_cfatodiari_cod AND CFATOCAB_REFER = @p_refer";
 
+    /// <summary>Descripción de un código, de la tabla DESCRIPCION.</summary>
     private static string Descripcion(string p_campo, string p_columna, string p_alias)
     {
         return $"(SELECT DES FROM DESCRIPCION WHERE CAMPO = '{p_campo}' AND COD = {p_columna}) AS {p_alias}";
     }
 
+    /// <summary>Consulta de albaranes o pedidos de la empresa y el tipo, con los nombres del tercero, el estado y el usuario.</summary>
     private static string Documentos(string p_tabla, string p_tipo_doc, string p_numero, string p_su_ref, string p_fecha)
     {
         return $"SELECT d.EMPGRUPO_COD, d.EMP_COD, d.{p_tipo_doc}, d.{p_numero}, d.{p_su_ref}, d.RSOCIAL_COD, r.RSOCIAL_NOM,"
@@ -46,6 +48,9 @@ public static class Enlace_gestion_docum_pkg
             + " WHERE " + DeEmpresa("d.");
     }
 
+    /// <summary>
+    /// Grupo y empresa del CIF de una empresa; nulos si el CIF no es de una empresa.
+    /// </summary>
     public static void DAME_GRUPO_EMP_CIF(this IDbTransaction p_transaccion, string p_cif, out string empgrupo_cod, out string emp_cod, out string cif_empresa)
     {
         (empgrupo_cod, emp_cod, cif_empresa) = p_transaccion.Connection!.QuerySingleOrDefault<(string, string, string)>(
