@@ -56,11 +56,12 @@ namespace Dalrazo.Bd.Comun
         {
             var l_opciones = p_opciones is null ? null : JsonSerializer.Deserialize<OpcionesDeListado>(p_opciones);
             var l_sql = new StringBuilder($"SELECT * FROM ({p_consulta}) AS l");
-            var l_filtro = l_opciones?.Condicion ?? [];
-            l_sql.Append(l_filtro.Count > 0 ? " WHERE " : "")
-                .AppendJoin(" AND ", l_filtro.Select((c, i) => $"CAST(l.[{c.Key}] AS TEXT) = @f{i}"));
-            foreach (var (valor, i) in l_filtro.Values.Select((v, i) => (v, i)))
-                p_parametros.Add($"f{i}", valor);
+            var l_n = 0;
+            foreach (var (campo, valor) in l_opciones?.Condicion ?? [])
+            {
+                l_sql.Append(l_n == 0 ? " WHERE " : " AND ").Append($"CAST(l.[{campo}] AS TEXT) = @f{l_n}");
+                p_parametros.Add($"f{l_n++}", valor);
+            }
             if (l_opciones?.Orden is { Count: > 0 } l_orden)
                 l_sql.Append(" ORDER BY ").AppendJoin(", ", l_orden.Select(o => $"l.[{o.Key}] {(o.Value == "desc" ? "DESC" : "ASC")}"));
             if (l_opciones is { Pagina: int l_pagina, Elementos: int l_elementos })
