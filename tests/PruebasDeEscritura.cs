@@ -15,7 +15,7 @@ public class PruebasDeEscritura : Prueba
         var l_factura = Factura("FV", 1);
         Assert.Equal(("S", "D1", 1, 1), (l_factura.Factura_section51, l_factura.Factura_section51B, l_factura.Factura_section51C, l_factura.Factura_section51D));
         Assert.Null(Clientes.FinalizaAsientoCf("G1", "E1", "2026", "D1", 1));
-        Assert.Throws<InvalidOperationException>(() => Clientes.FacturaContabiliza("G1", "E1", "FV", 1));
+        Assert.Equal(new(null!, null!, 0, "La factura ya está contabilizada"), Clientes.FacturaContabiliza("G1", "E1", "FV", 1));
 
         Clientes.FacturaContabilizaBorra("G1", "E1", "FV", 1);
         Assert.Equal(("N", null), (Factura("FV", 1).Factura_section51, Factura("FV", 1).Factura_section51C));
@@ -58,9 +58,9 @@ public class PruebasDeEscritura : Prueba
     [Fact]
     public void ElAsientoNoSeCreaSinTerceroPlantillaODiarioAbierto()
     {
-        Assert.Throws<InvalidOperationException>(() => Clientes.CreaFacturaFinanciero("G1", "E1", "A22222222", "S-9", new(2026, 5, 1), 1, null, "01", null!, null!));
-        Assert.Throws<InvalidOperationException>(() => Clientes.AsientoFacturaCf("G1", "E1", "FV", 1, "PLX", "D1", null));
-        Assert.Throws<InvalidOperationException>(() => Clientes.AsientoFacturaCf("G1", "E1", "FV", 1, "PL1", "D2", new(2026, 3, 31)));
+        Assert.Equal(new("El tercero no es cliente ni proveedor de la empresa", null!, 0), Clientes.CreaFacturaFinanciero("G1", "E1", "A22222222", "S-9", new(2026, 5, 1), 1, null, "01", null!, null!));
+        Assert.Equal(new(null!, null!, 0, "La plantilla no existe"), Clientes.AsientoFacturaCf("G1", "E1", "FV", 1, "PLX", "D1", null));
+        Assert.Equal(new(null!, null!, 0, "El diario está cerrado en esa fecha"), Clientes.AsientoFacturaCf("G1", "E1", "FV", 1, "PL1", "D2", new(2026, 3, 31)));
         Assert.Equal(new("2026", "D2", 1, null!), Clientes.AsientoFacturaCf("G1", "E1", "FV", 1, "PL1", "D2", new(2026, 4, 1)));
     }
 
@@ -74,6 +74,6 @@ public class PruebasDeEscritura : Prueba
         var l_factura = Assert.Single(Proveedores.FacturasTodosDameLista("B00000001", null, null, null, null));
         Assert.Equal((50m, "400002", 2, "01"), (l_factura.I_monext, l_factura.Cfcta_cod, l_factura.Ggclipr_cod, l_factura.Monedas_cod));
         Assert.Equal(IRepositorioDeProveedores.VerificacionDocumento.No_existe, Proveedores.VerificaCreaFacturaGv("G1", "E1", "A22222222", "REF-C1"));
-        Assert.Throws<InvalidOperationException>(() => Proveedores.CreaFacturaGestion("G1", "E1", "A22222222", "REF-C1", null, "SF-8", new(2026, 2, 1), null, "01", null));
+        Assert.Equal(new("No hay albaranes sin facturar del tercero con esa referencia", null, 0), Proveedores.CreaFacturaGestion("G1", "E1", "A22222222", "REF-C1", null, "SF-8", new(2026, 2, 1), null, "01", null));
     }
 }

@@ -1,5 +1,6 @@
 // Sustituto del paquete ENLACE_GESTION_DOCUM_PKG de la base de datos del ERP Dalrazo: cada procedimiento hace su trabajo
-// en SQL sobre la transacción. Los textos de error (correcto) son nulos si todo fue bien.
+// en SQL sobre la transacción. Los textos de error (correcto) son nulos si todo fue bien; si no, la clave numérica
+// de lo que no se crea es 0.
 using System.Data;
 using Dalrazo.Bd.Llamadas;
 using Dalrazo.Bd.ModelosComun;
@@ -237,7 +238,7 @@ public static class Enlace_gestion_docum_pkg
     {
         var l_cliente = p_transaccion.Valor<int?>("SELECT GGCLIPR_COD FROM GGCLIPR WHERE " + DeEmpresa()
             + " AND RSOCIAL_COD = @p_rsocial_cod AND F_BAJA IS NULL", new { p_empgrupo_cod, p_emp_cod, p_tipo, p_rsocial_cod });
-        (correcto, factutipo_cod, n_factura) = (null, null, null);
+        (correcto, factutipo_cod, n_factura) = (null, null, 0);
         if (l_cliente is null)
         {
             correcto = "El tercero no es cliente ni proveedor de la empresa";
@@ -264,7 +265,7 @@ public static class Enlace_gestion_docum_pkg
         var l_albaranes = new { p_empgrupo_cod, p_emp_cod, p_tipo, p_rsocial_cod, p_su_ref_alb, p_ggclipr_cod };
         var (l_cuantos, l_importe, l_cliente) = p_transaccion.Connection!.QuerySingle<(int, decimal, int?)>(
             "SELECT COUNT(*), TOTAL(IMPORTE), MAX(GGCLIPR_COD)" + l_sin_facturar, l_albaranes, p_transaccion);
-        (correcto, factutipo_cod, n_factura) = (null, null, null);
+        (correcto, factutipo_cod, n_factura) = (null, null, 0);
         if (l_cuantos == 0)
         {
             correcto = "No hay albaranes sin facturar del tercero con esa referencia";
@@ -333,7 +334,7 @@ public static class Enlace_gestion_docum_pkg
                 _ => null
             }
         };
-        (cfejer_cod, cfatodiari_cod, cfatocab_refer) = (null, null, null);
+        (cfejer_cod, cfatodiari_cod, cfatocab_refer) = (null, null, 0);
         if (correcto is not null)
             return;
         (cfejer_cod, cfatodiari_cod) = (l_fecha!.Value.Year.ToString(), p_cfatodiari_cod);
