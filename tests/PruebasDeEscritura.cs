@@ -48,6 +48,7 @@ public class PruebasDeEscritura : Prueba
     public void FacturaFinancieraConSuAsientoEnCompras()
     {
         Assert.Equal(new(null, "FIN", 1), Proveedores.CreaFacturaFinanciero("G1", "E1", "A22222222", "SP-1", new(2026, 5, 2), 60.5m, null, "01", null, null));
+        Assert.Equal("El diario está cerrado en esa fecha", Assert.Throws<InvalidOperationException>(() => Proveedores.AsientoFacturaCf("G1", "E1", "FIN", 1, null, "D2", new(2026, 3, 31))).Message);
         Assert.Equal(new("2026", "D2", 1, null), Proveedores.AsientoFacturaCf("G1", "E1", "FIN", 1, null, "D2", new(2026, 5, 2)));
         Proveedores.LineasAsientoFacturaCf("G1", "E1", "FIN", 1, "2026", "D2", 1, "400002", -60.5m, "Proveedor");
         Assert.NotNull(Proveedores.FinalizaAsientoCf("G1", "E1", "2026", "D2", 1));

@@ -1,6 +1,6 @@
 // Sustituto del paquete ENLACE_GESTION_DOCUM_PKG de la base de datos del ERP Dalrazo: cada procedimiento hace su trabajo
 // en SQL sobre la transacción. Los textos de error (correcto) son nulos si todo fue bien; si no, la clave numérica
-// de lo que no se crea es 0.
+// de lo que no se crea es 0. La forma corta de CREAR_ATOCABFAC_CF, sin texto de error, lanza el error.
 using System.Data;
 using Dalrazo.Bd.Llamadas;
 using Dalrazo.Bd.ModelosComun;
@@ -349,12 +349,14 @@ public static class Enlace_gestion_docum_pkg
     }
 
     /// <summary>
-    /// Forma corta de CREAR_ATOCABFAC_CF, sin el texto de error.
+    /// Forma corta de CREAR_ATOCABFAC_CF, sin el texto de error: si no se crea el asiento, lo lanza como excepción.
     /// </summary>
     public static void CREAR_ATOCABFAC_CF(this IDbTransaction p_transaccion, string p_empgrupo_cod, string p_emp_cod, string p_tipo, string p_factutipo_cod, int p_n_factura, string? p_plantilla, string? p_cfatodiari_cod, DateTime? p_f_asiento, string p_idioma, out string? cfejer_cod, out string? cfatodiari_cod, out int? cfatocab_refer)
     {
         CREAR_ATOCABFAC_CF(p_transaccion, p_empgrupo_cod, p_emp_cod, p_tipo, p_factutipo_cod, p_n_factura, p_plantilla, p_cfatodiari_cod,
-            p_f_asiento, p_idioma, out cfejer_cod, out cfatodiari_cod, out cfatocab_refer, out _);
+            p_f_asiento, p_idioma, out cfejer_cod, out cfatodiari_cod, out cfatocab_refer, out var l_correcto);
+        if (l_correcto is not null)
+            throw new InvalidOperationException(l_correcto);
     }
 
     /// <summary>
