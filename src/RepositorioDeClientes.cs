@@ -45,21 +45,21 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             )
             .Select(
                 p => new Albaran(
-                    Albaran_section1: p.EMPGRUPO_COD, 
-                    Albaran_section2: p.EMP_COD,
-                    Albaran_section4: p.GGALBTIP_COD,
-                    Albaran_section5: p.N_ALBARAN.Value,
-                    Albaran_section6: p.SU_REF_ALB,
-                    Albaran_section10: p.RSOCIAL_COD,
-                    Albaran_section6A: p.RSOCIAL_NOM,
-                    Albaran_section11: p.GGCLIPR_COD.Value,
-                    Albaran_section11A: p.GGCLIPR_NOM,
-                    Albaran_section40: DateOnly.FromDateTime(p.F_ALB.Value),
-                    Albaran_section29: p.GGESTADO_COD,
-                    Albaran_section29A: p.GGESTADO_DES,
-                    Albaran_section50: p.USRNOM_CRE,
-                    Albaran_section50A: p.USRNOM_NOM,
-                    Albaran_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Empgrupo_cod: p.EMPGRUPO_COD, 
+                    Emp_cod: p.EMP_COD,
+                    Ggalbtip_cod: p.GGALBTIP_COD,
+                    N_albaran: p.N_ALBARAN.Value,
+                    Su_ref_alb: p.SU_REF_ALB,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    F_alb: DateOnly.FromDateTime(p.F_ALB.Value),
+                    Ggestado_cod: p.GGESTADO_COD,
+                    Ggestado_des: p.GGESTADO_DES,
+                    Usrnom_cre: p.USRNOM_CRE,
+                    Usrnom_nom: p.USRNOM_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -80,21 +80,21 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             )
             .Select(
                 p => new Albaran(
-                    Albaran_section1: p.EMPGRUPO_COD,
-                    Albaran_section2: p.EMP_COD,
-                    Albaran_section4: p.GGALBTIP_COD,
-                    Albaran_section5: p.N_ALBARAN.Value,
-                    Albaran_section6: p.SU_REF_ALB,
-                    Albaran_section10: p.RSOCIAL_COD,
-                    Albaran_section6A: p.RSOCIAL_NOM,
-                    Albaran_section11: p.GGCLIPR_COD.Value,
-                    Albaran_section11A: p.GGCLIPR_NOM,
-                    Albaran_section40: DateOnly.FromDateTime(p.F_ALB.Value),
-                    Albaran_section29: p.GGESTADO_COD,
-                    Albaran_section29A: p.GGESTADO_DES,
-                    Albaran_section50: p.USRNOM_CRE,
-                    Albaran_section50A: p.USRNOM_NOM,
-                    Albaran_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Empgrupo_cod: p.EMPGRUPO_COD,
+                    Emp_cod: p.EMP_COD,
+                    Ggalbtip_cod: p.GGALBTIP_COD,
+                    N_albaran: p.N_ALBARAN.Value,
+                    Su_ref_alb: p.SU_REF_ALB,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    F_alb: DateOnly.FromDateTime(p.F_ALB.Value),
+                    Ggestado_cod: p.GGESTADO_COD,
+                    Ggestado_des: p.GGESTADO_DES,
+                    Usrnom_cre: p.USRNOM_CRE,
+                    Usrnom_nom: p.USRNOM_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -117,10 +117,10 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
              .Select(
                 p => new AlbaranFactura
                 (
-                    AlbaranFactura_section15: p.GGALBTIP_COD,
-                    AlbaranFactura_section5: p.N_ALBARAN.Value,
-                    AlbaranFactura_section40: DateOnly.FromDateTime(p.F_ALBARAN.Value),
-                    AlbaranFactura_section6: p.SU_REF_ALB
+                    Ggalbtip_cod: p.GGALBTIP_COD,
+                    N_albaran: p.N_ALBARAN.Value,
+                    F_albaran: DateOnly.FromDateTime(p.F_ALBARAN.Value),
+                    Su_ref_alb: p.SU_REF_ALB
                 )
               )
             .ToArray();
@@ -143,21 +143,21 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             .Select(
                 p => new CuentaContable
                 (
-                    CuentaContable_section75: p.CFCTA_COD,
-                    CuentaContable_section75A: p.CFCTA_NOM,
-                    CuentaContable_section10: p.RSOCIAL_COD,
-                    CuentaContable_section10A: p.RSOCIAL_NOM,
-                    CuentaContable_section52: p.CFIVALIBRO_COD,
-                    CuentaContable_section52A: p.CFIVALIBRO_DES,
-                    CuentaContable_section53: p.CFIVACLASE_COD,
-                    CuentaContable_section53A: p.CFIVACLASE_DES,
-                    CuentaContable_section76: p.APTESDIR_SN.MapeaEnum<IClientesCuentasDameLista.Cuentas.Aptesdir>(),
-                    CuentaContable_section77: p.NIVEL_CTA.Value,
-                    CuentaContable_section78: p.CONTRAPARTIDA,
-                    CuentaContable_section78A: p.CONTRAPARTIDA_NOM,
-                    CuentaContable_section79: p.F_BAJA.HasValue ? DateOnly.FromDateTime(p.F_BAJA.Value) : DateOnly.MinValue,
-                    CuentaContable_section7: p.MONEDAS_COD,
-                    CuentaContable_section78B: p.REC_CAJA_SN
+                    Cfcta_cod: p.CFCTA_COD,
+                    Cfcta_nom: p.CFCTA_NOM,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Cfivalibro_cod: p.CFIVALIBRO_COD,
+                    Cfivalibro_des: p.CFIVALIBRO_DES,
+                    Cfivaclase_cod: p.CFIVACLASE_COD,
+                    Cfivaclase_des: p.CFIVACLASE_DES,
+                    Aptesdir_sn: p.APTESDIR_SN.MapeaEnum<IClientesCuentasDameLista.Cuentas.Aptesdir>(),
+                    Nivel_cta: p.NIVEL_CTA.Value,
+                    Contrapartida: p.CONTRAPARTIDA,
+                    Contrapartida_nom: p.CONTRAPARTIDA_NOM,
+                    F_baja: p.F_BAJA.HasValue ? DateOnly.FromDateTime(p.F_BAJA.Value) : DateOnly.MinValue,
+                    Monedas_cod: p.MONEDAS_COD,
+                    Rec_caja_sn: p.REC_CAJA_SN
                 )
             )
             .ToArray();
@@ -227,30 +227,30 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             .Select(
                 p => new Factura
                 (
-                    Factura_section15: p.FACTUTIPO_COD,
-                    Factura_section16: p.N_FACTURA.Value,
-                    Factura_section17: DateOnly.FromDateTime(p.F_FACTURA.Value),
-                    Factura_section18: p.S_FACTURA,
-                    Factura_section10: p.RSOCIAL_COD,
-                    Factura_section10A: p.RSOCIAL_NOM,
-                    Factura_section53: p.CFIVACLASE_COD,
-                    Factura_section53A: p.CFIVACLASE_DES,
-                    Factura_section19: p.I_MONEXT.Value,
-                    Factura_section20: p.I_PDTMONEXT.Value,
-                    Factura_section7: p.MONEDAS_COD,
-                    Factura_section25: p.I_MONEMP.Value,
-                    Factura_section26: p.I_PDTMONEMP.Value,
-                    Factura_section23: p.HISTOR_SN,
-                    Factura_section75: p.CFCTA_COD,
-                    Factura_section75A: p.CFCTA_NOM,
-                    Factura_section51: p.CONTABILIZADA,
-                    Factura_section51A: p.CFEJERC_COD,
-                    Factura_section51B: p.CFATODIARI_COD,
-                    Factura_section51C: p.CFATOCAB_REFER,
-                    Factura_section51D: p.CFATOLIN_LINEA,
-                    Factura_section11: p.GGCLIPR_COD,
-                    Factura_section11A: p.GGCLIPR_NOM,
-                    Factura_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Factutipo_cod: p.FACTUTIPO_COD,
+                    N_factura: p.N_FACTURA.Value,
+                    F_factura: DateOnly.FromDateTime(p.F_FACTURA.Value),
+                    S_factura: p.S_FACTURA,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Cfivaclase_cod: p.CFIVACLASE_COD,
+                    Cfivaclase_des: p.CFIVACLASE_DES,
+                    I_monext: p.I_MONEXT.Value,
+                    I_pdtmonext: p.I_PDTMONEXT.Value,
+                    Monedas_cod: p.MONEDAS_COD,
+                    I_monemp: p.I_MONEMP.Value,
+                    I_pdtmonemp: p.I_PDTMONEMP.Value,
+                    Histor_sn: p.HISTOR_SN,
+                    Cfcta_cod: p.CFCTA_COD,
+                    Cfcta_nom: p.CFCTA_NOM,
+                    Contabilizada: p.CONTABILIZADA,
+                    Cfejerc_cod: p.CFEJERC_COD,
+                    Cfatodiari_cod: p.CFATODIARI_COD,
+                    Cfatocab_refer: p.CFATOCAB_REFER,
+                    Cfatolin_linea: p.CFATOLIN_LINEA,
+                    Ggclipr_cod: p.GGCLIPR_COD,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -270,30 +270,30 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             .Select(
                 p => new Factura
                 (
-                    Factura_section15: p.FACTUTIPO_COD,
-                    Factura_section16: p.N_FACTURA.Value,
-                    Factura_section17: DateOnly.FromDateTime(p.F_FACTURA.Value),
-                    Factura_section18: p.S_FACTURA,
-                    Factura_section10: p.RSOCIAL_COD,
-                    Factura_section10A: p.RSOCIAL_NOM,
-                    Factura_section53: p.CFIVACLASE_COD,
-                    Factura_section53A: p.CFIVACLASE_DES,
-                    Factura_section19: p.I_MONEXT.Value,
-                    Factura_section20: p.I_PDTMONEXT.Value,
-                    Factura_section7: p.MONEDAS_COD,
-                    Factura_section25: p.I_MONEMP.Value,
-                    Factura_section26: p.I_PDTMONEMP.Value,
-                    Factura_section23: p.HISTOR_SN,
-                    Factura_section75: p.CFCTA_COD,
-                    Factura_section75A: p.CFCTA_NOM,
-                    Factura_section51: p.CONTABILIZADA,
-                    Factura_section51A: p.CFEJERC_COD,
-                    Factura_section51B: p.CFATODIARI_COD,
-                    Factura_section51C: p.CFATOCAB_REFER,
-                    Factura_section51D: p.CFATOLIN_LINEA,
-                    Factura_section11: p.GGCLIPR_COD,
-                    Factura_section11A: p.GGCLIPR_NOM,
-                    Factura_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Factutipo_cod: p.FACTUTIPO_COD,
+                    N_factura: p.N_FACTURA.Value,
+                    F_factura: DateOnly.FromDateTime(p.F_FACTURA.Value),
+                    S_factura: p.S_FACTURA,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Cfivaclase_cod: p.CFIVACLASE_COD,
+                    Cfivaclase_des: p.CFIVACLASE_DES,
+                    I_monext: p.I_MONEXT.Value,
+                    I_pdtmonext: p.I_PDTMONEXT.Value,
+                    Monedas_cod: p.MONEDAS_COD,
+                    I_monemp: p.I_MONEMP.Value,
+                    I_pdtmonemp: p.I_PDTMONEMP.Value,
+                    Histor_sn: p.HISTOR_SN,
+                    Cfcta_cod: p.CFCTA_COD,
+                    Cfcta_nom: p.CFCTA_NOM,
+                    Contabilizada: p.CONTABILIZADA,
+                    Cfejerc_cod: p.CFEJERC_COD,
+                    Cfatodiari_cod: p.CFATODIARI_COD,
+                    Cfatocab_refer: p.CFATOCAB_REFER,
+                    Cfatolin_linea: p.CFATOLIN_LINEA,
+                    Ggclipr_cod: p.GGCLIPR_COD,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -316,19 +316,19 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
              .Select(
                 p => new ImpuestoFactura
                 (
-                    ImpuestoFactura_section1: p.EMPGRUPO_COD,
-                    ImpuestoFactura_section2: p.EMP_COD,
-                    ImpuestoFactura_section56: p.CFIVATIMPU_COD,
-                    ImpuestoFactura_section56A: p.CFIVATIMPU_DES,
-                    ImpuestoFactura_section54: p.CFIVATIP_COD,
-                    ImpuestoFactura_section54A: p.CFIVATIP_DES,
-                    ImpuestoFactura_section57: p.I_BASMONEMP.Value,
-                    ImpuestoFactura_section58: p.PJ_IVA.Value,
-                    ImpuestoFactura_section59: p.I_IVAMONEMP.Value,
-                    ImpuestoFactura_section60: p.I_BASMONEXT,
-                    ImpuestoFactura_section61: p.I_IVAMONEXT,
-                    ImpuestoFactura_section62: p.CAUSA_E_SII,
-                    ImpuestoFactura_section63: p.TIPO_N_EXENTA_SII
+                    Empgrupo_cod: p.EMPGRUPO_COD,
+                    Emp_cod: p.EMP_COD,
+                    Cfivatimpu_cod: p.CFIVATIMPU_COD,
+                    Cfivatimpu_des: p.CFIVATIMPU_DES,
+                    Cfivatip_cod: p.CFIVATIP_COD,
+                    Cfivatip_des: p.CFIVATIP_DES,
+                    I_basmonemp: p.I_BASMONEMP.Value,
+                    Pj_iva: p.PJ_IVA.Value,
+                    I_ivamonemp: p.I_IVAMONEMP.Value,
+                    I_basmonext: p.I_BASMONEXT,
+                    I_ivamonext: p.I_IVAMONEXT,
+                    Causa_e_sii: p.CAUSA_E_SII,
+                    Tipo_n_exenta_sii: p.TIPO_N_EXENTA_SII
                 )
               )
             .ToArray();
@@ -351,13 +351,13 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             .Select(
                 p => new PedidoAlbaran
                 (
-                    PedidoAlbaran_section1: p.EMPGRUPO_COD,
-                    PedidoAlbaran_section2: p.EMP_COD,
-                    PedidoAlbaran_section64: p.GGPEDTIP_COD,
-                    PedidoAlbaran_section5: p.N_PEDIDO.Value,
-                    PedidoAlbaran_section39: DateOnly.FromDateTime(p.F_PED.Value),
-                    PedidoAlbaran_section11: p.GGCLIPR_COD.Value,
-                    PedidoAlbaran_section11A: p.GGCLIPR_NOM
+                    Empgrupo_cod: p.EMPGRUPO_COD,
+                    Emp_cod: p.EMP_COD,
+                    Ggpedtip_cod: p.GGPEDTIP_COD,
+                    N_pedido: p.N_PEDIDO.Value,
+                    F_ped: DateOnly.FromDateTime(p.F_PED.Value),
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM
                 )
             )
             .ToArray();
@@ -378,21 +378,21 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             )
             .Select(
                 p => new Pedido(
-                    Pedido_section1: p.EMPGRUPO_COD,
-                    Pedido_section2: p.EMP_COD,
-                    Pedido_section13: p.GGPEDTIP_COD,
-                    Pedido_section5: p.N_PEDIDO.Value,
-                    Pedido_section6: p.SU_REF_PED,
-                    Pedido_section9: p.RSOCIAL_COD,
-                    Pedido_section9A: p.RSOCIAL_NOM,
-                    Pedido_section11: p.GGCLIPR_COD.Value,
-                    Pedido_section11A: p.GGCLIPR_NOM,
-                    Pedido_section39: DateOnly.FromDateTime(p.F_PED.Value),
-                    Pedido_section29: p.GGESTADO_COD,
-                    Pedido_section29A: p.GGESTADO_DES,
-                    Pedido_section50: p.USRNOM_CRE,
-                    Pedido_section50A: p.USRNOM_NOM,
-                    Pedido_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Empgrupo_cod: p.EMPGRUPO_COD,
+                    Emp_cod: p.EMP_COD,
+                    Ggpedtip_cod: p.GGPEDTIP_COD,
+                    N_pedido: p.N_PEDIDO.Value,
+                    Su_ref_ped: p.SU_REF_PED,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    F_ped: DateOnly.FromDateTime(p.F_PED.Value),
+                    Ggestado_cod: p.GGESTADO_COD,
+                    Ggestado_des: p.GGESTADO_DES,
+                    Usrnom_cre: p.USRNOM_CRE,
+                    Usrnom_nom: p.USRNOM_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -413,21 +413,21 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             )
             .Select(
                 p => new Pedido(
-                    Pedido_section1: p.EMPGRUPO_COD,
-                    Pedido_section2: p.EMP_COD,
-                    Pedido_section13: p.GGPEDTIP_COD,
-                    Pedido_section5: p.N_PEDIDO.Value,
-                    Pedido_section6: p.SU_REF_PED,
-                    Pedido_section9: p.RSOCIAL_COD,
-                    Pedido_section9A: p.RSOCIAL_NOM,
-                    Pedido_section11: p.GGCLIPR_COD.Value,
-                    Pedido_section11A: p.GGCLIPR_NOM,
-                    Pedido_section39: DateOnly.FromDateTime(p.F_PED.Value),
-                    Pedido_section29: p.GGESTADO_COD,
-                    Pedido_section29A: p.GGESTADO_DES,
-                    Pedido_section50: p.USRNOM_CRE,
-                    Pedido_section50A: p.USRNOM_NOM,
-                    Pedido_section80: DateOnly.Parse(p.FECHA_MOD)
+                    Empgrupo_cod: p.EMPGRUPO_COD,
+                    Emp_cod: p.EMP_COD,
+                    Ggpedtip_cod: p.GGPEDTIP_COD,
+                    N_pedido: p.N_PEDIDO.Value,
+                    Su_ref_ped: p.SU_REF_PED,
+                    Rsocial_cod: p.RSOCIAL_COD,
+                    Rsocial_nom: p.RSOCIAL_NOM,
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM,
+                    F_ped: DateOnly.FromDateTime(p.F_PED.Value),
+                    Ggestado_cod: p.GGESTADO_COD,
+                    Ggestado_des: p.GGESTADO_DES,
+                    Usrnom_cre: p.USRNOM_CRE,
+                    Usrnom_nom: p.USRNOM_NOM,
+                    Fecha_mod: DateOnly.Parse(p.FECHA_MOD)
                 )
             )
             .ToArray();
@@ -552,13 +552,13 @@ namespace Dalrazo.GesDoc.Api.Repositorios.ProcesosDalrazo
             )
             .Select(
                 p => new Clasificacion(
-                    Clasificacion_section12: p.GGCLATIP_COD,
-                    Clasificacion_section12A: p.GGCLATIP_DES,
-                    Clasificacion_section13: p.GGCLASIF_COD,
-                    Clasificacion_section13A: p.GGCLASIF_DES,
-                    Clasificacion_section14: p.VALOR,
-                    Clasificacion_section11: p.GGCLIPR_COD.Value,
-                    Clasificacion_section11A: p.GGCLIPR_NOM
+                    Ggclatip_cod: p.GGCLATIP_COD,
+                    Ggclatip_des: p.GGCLATIP_DES,
+                    Ggclasif_cod: p.GGCLASIF_COD,
+                    Ggclasif_des: p.GGCLASIF_DES,
+                    Valor: p.VALOR,
+                    Ggclipr_cod: p.GGCLIPR_COD.Value,
+                    Ggclipr_nom: p.GGCLIPR_NOM
                 )
             ).ToArray();
         }

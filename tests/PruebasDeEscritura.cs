@@ -6,23 +6,23 @@ namespace Dalrazo.GesDoc.Pruebas;
 public class PruebasDeEscritura : Prueba
 {
     private IRepositorioDeClientes.Factura Factura(string p_factutipo_cod, int p_n_factura) =>
-        Clientes.FacturasTodoDameLista("B00000001", null!, null!, null, null).Single(f => (f.Factura_section15, f.Factura_section16) == (p_factutipo_cod, p_n_factura));
+        Clientes.FacturasTodoDameLista("B00000001", null!, null!, null, null).Single(f => (f.Factutipo_cod, f.N_factura) == (p_factutipo_cod, p_n_factura));
 
     [Fact]
     public void ContabilizaDescontabilizaYBorraUnaFactura()
     {
         Assert.Equal(new("2026", "D1", 1, null!), Clientes.FacturaContabiliza("G1", "E1", "FV", 1));
         var l_factura = Factura("FV", 1);
-        Assert.Equal(("S", "D1", 1, 1), (l_factura.Factura_section51, l_factura.Factura_section51B, l_factura.Factura_section51C, l_factura.Factura_section51D));
+        Assert.Equal(("S", "D1", 1, 1), (l_factura.Contabilizada, l_factura.Cfatodiari_cod, l_factura.Cfatocab_refer, l_factura.Cfatolin_linea));
         Assert.Null(Clientes.FinalizaAsientoCf("G1", "E1", "2026", "D1", 1));
         Assert.Equal(new(null!, null!, 0, "La factura ya está contabilizada"), Clientes.FacturaContabiliza("G1", "E1", "FV", 1));
 
         Clientes.FacturaContabilizaBorra("G1", "E1", "FV", 1);
-        Assert.Equal(("N", null), (Factura("FV", 1).Factura_section51, Factura("FV", 1).Factura_section51C));
+        Assert.Equal(("N", null), (Factura("FV", 1).Contabilizada, Factura("FV", 1).Cfatocab_refer));
         Assert.Equal("El asiento no existe", Clientes.FinalizaAsientoCf("G1", "E1", "2026", "D1", 1));
 
         Clientes.FacturaBorra("G1", "E1", "FV", 1);
-        Assert.DoesNotContain(Clientes.FacturasTodoDameLista("B00000001", null!, null!, null, null), f => f.Factura_section16 == 1);
+        Assert.DoesNotContain(Clientes.FacturasTodoDameLista("B00000001", null!, null!, null, null), f => f.N_factura == 1);
         Assert.Empty(Clientes.ImpuestosFacturas("G1", "E1", "FV", 1, null!, null!, null, null));
         Assert.Empty(Clientes.AlbaranesFactura("G1", "E1", "FV", 1, null!, null!, null, null));
     }
@@ -32,7 +32,7 @@ public class PruebasDeEscritura : Prueba
     {
         Assert.Equal(new(null!, "FIN", 1), Clientes.CreaFacturaFinanciero("G1", "E1", "A11111111", "S-9", new(2026, 5, 1), 121, null, "01", null!, null!));
         Clientes.CrearImpu("G1", "E1", "FIN", 1, "IVA21", "G", 100, 100, 21, 21, 21);
-        Assert.Equal("IVA 21%", Assert.Single(Clientes.ImpuestosFacturas("G1", "E1", "FIN", 1, null!, null!, null, null)).ImpuestoFactura_section56A);
+        Assert.Equal("IVA 21%", Assert.Single(Clientes.ImpuestosFacturas("G1", "E1", "FIN", 1, null!, null!, null, null)).Cfivatimpu_des);
         var l_asiento = Clientes.AsientoFacturaCf("G1", "E1", "FIN", 1, "PL1", "D1", null);
         Assert.Equal(new("2026", "D1", 1, null!), l_asiento);
         Clientes.LineasAsientoFacturaCf("G1", "E1", "FIN", 1, "2026", "D1", 1, "430001", 121, "Cliente");
@@ -41,7 +41,7 @@ public class PruebasDeEscritura : Prueba
         Clientes.LineasAsientoFacturaCf("G1", "E1", "FIN", 1, "2026", "D1", 1, "472000", -21, "IVA");
         Assert.Null(Clientes.FinalizaAsientoCf("G1", "E1", "2026", "D1", 1));
         var l_factura = Factura("FIN", 1);
-        Assert.Equal(("S", "430001", 1), (l_factura.Factura_section51, l_factura.Factura_section75, l_factura.Factura_section51D));
+        Assert.Equal(("S", "430001", 1), (l_factura.Contabilizada, l_factura.Cfcta_cod, l_factura.Cfatolin_linea));
     }
 
     [Fact]

@@ -47,8 +47,8 @@ public class PruebasDeLectura : Prueba
     public void CuentasContablesDeClientesYProveedores()
     {
         var l_cliente = Clientes.ClientesCuentasContablesFicha("B00000001", "430001");
-        Assert.Equal((Aptesdir.S, 6, "Ventas", DateOnly.MinValue, "Libro de ventas"), (l_cliente.CuentaContable_section76,
-            l_cliente.CuentaContable_section77, l_cliente.CuentaContable_section78A, l_cliente.CuentaContable_section79, l_cliente.CuentaContable_section52A));
+        Assert.Equal((Aptesdir.S, 6, "Ventas", DateOnly.MinValue, "Libro de ventas"), (l_cliente.Aptesdir_sn,
+            l_cliente.Nivel_cta, l_cliente.Contrapartida_nom, l_cliente.F_baja, l_cliente.Cfivalibro_des));
         Assert.Equal(["400002", "400003"], Proveedores.ProveedorCuentasContablesLista("B00000001", null, null, null, null).Select(c => c.Cfcta_cod));
         Assert.Equal(new DateOnly(2026, 6, 30), Proveedores.ProveedorCuentasContablesFicha("B00000001", "400003")!.F_baja);
         Assert.Null(Proveedores.ProveedorCuentasContablesFicha("B00000001", "400002")!.F_baja);
@@ -65,31 +65,31 @@ public class PruebasDeLectura : Prueba
     public void AlbaranesYPedidosDeUnAlbaran()
     {
         var l_albaran = Assert.Single(Clientes.AlbaranesDameLista("G1", "E1", "A11111111", "REF-A1", null!, null!, null, null));
-        Assert.Equal(("AV", 1, new DateOnly(2026, 1, 15), "Pendiente", "Ana"), (l_albaran.Albaran_section4, l_albaran.Albaran_section5,
-            l_albaran.Albaran_section40, l_albaran.Albaran_section29A, l_albaran.Albaran_section50A));
+        Assert.Equal(("AV", 1, new DateOnly(2026, 1, 15), "Pendiente", "Ana"), (l_albaran.Ggalbtip_cod, l_albaran.N_albaran,
+            l_albaran.F_alb, l_albaran.Ggestado_des, l_albaran.Usrnom_nom));
         Assert.Equal([1, 2], Proveedores.AlbaranesTodosDameLista("G1", "E1", null, null, null, null).Select(a => a.N_albaran));
-        Assert.Equal(2, Assert.Single(Clientes.AlbaranesFactura("G1", "E1", "FV", 1, null!, null!, null, null)).AlbaranFactura_section5);
+        Assert.Equal(2, Assert.Single(Clientes.AlbaranesFactura("G1", "E1", "FV", 1, null!, null!, null, null)).N_albaran);
         var l_pedido = Assert.Single(Clientes.PedidosAlbaran("G1", "E1", "AV", 1, null!, null!, null, null));
-        Assert.Equal(("PV", 1), (l_pedido.PedidoAlbaran_section64, l_pedido.PedidoAlbaran_section5));
+        Assert.Equal(("PV", 1), (l_pedido.Ggpedtip_cod, l_pedido.N_pedido));
         Assert.Empty(Proveedores.PedidosAlbaran("G1", "E1", "AV", 1, null, null, null, null));
     }
 
     [Fact]
     public void PedidosPorTerceroYReferenciaYTodos()
     {
-        Assert.Equal(1, Assert.Single(Clientes.PedidosDameLista("G1", "E1", "A11111111", "REF-P1", null, null!, null!, null, null)).Pedido_section5);
-        Assert.Equal([1, 2], Clientes.PedidosDameLista("G1", "E1", null!, null!, null, null).Select(p => p.Pedido_section5));
+        Assert.Equal(1, Assert.Single(Clientes.PedidosDameLista("G1", "E1", "A11111111", "REF-P1", null, null!, null!, null, null)).N_pedido);
+        Assert.Equal([1, 2], Clientes.PedidosDameLista("G1", "E1", null!, null!, null, null).Select(p => p.N_pedido));
         Assert.Equal("REF-PC", Assert.Single(Proveedores.PedidosTodosDameLista("G1", "E1", null, null, null, null)).Su_ref_ped);
     }
 
     [Fact]
     public void FacturasYSusImpuestos()
     {
-        Assert.Equal([1, 2, 3], Clientes.FacturasDameLista("G1", "E1", "A11111111", null!, null!, null, null).Select(f => f.Factura_section16));
+        Assert.Equal([1, 2, 3], Clientes.FacturasDameLista("G1", "E1", "A11111111", null!, null!, null, null).Select(f => f.N_factura));
         Assert.Empty(Proveedores.FacturasTodosDameLista("B00000001", null, null, null, null));
         var l_impuesto = Assert.Single(Clientes.ImpuestosFacturas("G1", "E1", "FV", 1, null!, null!, null, null));
-        Assert.Equal(("IVA 21%", 100m, 21m, 21m), (l_impuesto.ImpuestoFactura_section56A, l_impuesto.ImpuestoFactura_section57,
-            l_impuesto.ImpuestoFactura_section58, l_impuesto.ImpuestoFactura_section59));
+        Assert.Equal(("IVA 21%", 100m, 21m, 21m), (l_impuesto.Cfivatimpu_des, l_impuesto.I_basmonemp,
+            l_impuesto.Pj_iva, l_impuesto.I_ivamonemp));
     }
 
     [Fact]
@@ -126,10 +126,10 @@ public class PruebasDeLectura : Prueba
     {
         var l_filtro = Condicion.Crea("(rsocial_cod:'A11111111',contabilizada:'N')");
         Assert.Equal([2, 1], Clientes.FacturasTodoDameLista("B00000001", l_filtro, Ordenacion.Crea("(n_factura:desc)"), null, null)
-            .Select(f => f.Factura_section16));
+            .Select(f => f.N_factura));
         Assert.Equal([1], Clientes.FacturasTodoDameLista("B00000001", l_filtro, Ordenacion.Crea("(n_factura:desc)"), 2, 1)
-            .Select(f => f.Factura_section16));
+            .Select(f => f.N_factura));
         Assert.Equal([3], Clientes.FacturasTodoDameLista("B00000001", null!, Ordenacion.Crea("(contabilizada:desc,n_factura:asc)"), 1, 1)
-            .Select(f => f.Factura_section16));
+            .Select(f => f.N_factura));
     }
 }

@@ -51,45 +51,45 @@ public interface IRepositorioDeClientes
     VerificacionGen VerificaDiario(string p_cfatodiari_cod);
     VerificacionS_Factura VerificaSFactura(string p_empgrupo_cod, string p_emp_cod, string p_rsocial_cod, string p_cfcta_cod, DateOnly p_f_factura, string p_s_factura);
 
-    record Albaran(string Albaran_section1, string Albaran_section2, string Albaran_section4, int Albaran_section5, string Albaran_section6,
-        string Albaran_section10, string Albaran_section6A, int Albaran_section11, string Albaran_section11A, DateOnly Albaran_section40,
-        string Albaran_section29, string Albaran_section29A, string Albaran_section50, string Albaran_section50A, DateOnly Albaran_section80);
+    record Albaran(string Empgrupo_cod, string Emp_cod, string Ggalbtip_cod, int N_albaran, string Su_ref_alb,
+        string Rsocial_cod, string Rsocial_nom, int Ggclipr_cod, string Ggclipr_nom, DateOnly F_alb,
+        string Ggestado_cod, string Ggestado_des, string Usrnom_cre, string Usrnom_nom, DateOnly Fecha_mod);
 
-    record AlbaranFactura(string AlbaranFactura_section15, int AlbaranFactura_section5, DateOnly AlbaranFactura_section40, string AlbaranFactura_section6);
+    record AlbaranFactura(string Ggalbtip_cod, int N_albaran, DateOnly F_albaran, string Su_ref_alb);
 
-    record CuentaContable(string CuentaContable_section75, string CuentaContable_section75A, string CuentaContable_section10,
-        string CuentaContable_section10A, string CuentaContable_section52, string CuentaContable_section52A, string CuentaContable_section53,
-        string CuentaContable_section53A, IClientesCuentasDameLista.Cuentas.Aptesdir CuentaContable_section76, int CuentaContable_section77,
-        string CuentaContable_section78, string CuentaContable_section78A, DateOnly CuentaContable_section79, string CuentaContable_section7,
-        string CuentaContable_section78B);
+    record CuentaContable(string Cfcta_cod, string Cfcta_nom, string Rsocial_cod,
+        string Rsocial_nom, string Cfivalibro_cod, string Cfivalibro_des, string Cfivaclase_cod,
+        string Cfivaclase_des, IClientesCuentasDameLista.Cuentas.Aptesdir Aptesdir_sn, int Nivel_cta,
+        string Contrapartida, string Contrapartida_nom, DateOnly F_baja, string Monedas_cod,
+        string Rec_caja_sn);
 
     record Cliente(int Ggclipr_cod, string Ggclipr_nom, string Rsocial_cod, string Rsocial_nom, string Dir, string Cod_postal,
         string Poblac_nom, string Provi_nom, string Pais_nom);
 
     record Asiento(string Cfejer_cod, string Cfatodiari_cod, int Cfatocab_refer, string Correcto);
 
-    record Factura(string Factura_section15, int Factura_section16, DateOnly Factura_section17, string Factura_section18, string Factura_section10,
-        string Factura_section10A, string Factura_section53, string Factura_section53A, decimal Factura_section19, decimal Factura_section20,
-        string Factura_section7, decimal Factura_section25, decimal Factura_section26, string Factura_section23, string Factura_section75,
-        string Factura_section75A, string Factura_section51, string Factura_section51A, string Factura_section51B, int? Factura_section51C,
-        int? Factura_section51D, int? Factura_section11, string Factura_section11A, DateOnly Factura_section80);
+    record Factura(string Factutipo_cod, int N_factura, DateOnly F_factura, string S_factura, string Rsocial_cod,
+        string Rsocial_nom, string Cfivaclase_cod, string Cfivaclase_des, decimal I_monext, decimal I_pdtmonext,
+        string Monedas_cod, decimal I_monemp, decimal I_pdtmonemp, string Histor_sn, string Cfcta_cod,
+        string Cfcta_nom, string Contabilizada, string Cfejerc_cod, string Cfatodiari_cod, int? Cfatocab_refer,
+        int? Cfatolin_linea, int? Ggclipr_cod, string Ggclipr_nom, DateOnly Fecha_mod);
 
-    record ImpuestoFactura(string ImpuestoFactura_section1, string ImpuestoFactura_section2, string ImpuestoFactura_section56,
-        string ImpuestoFactura_section56A, string ImpuestoFactura_section54, string ImpuestoFactura_section54A, decimal ImpuestoFactura_section57,
-        decimal ImpuestoFactura_section58, decimal ImpuestoFactura_section59, decimal? ImpuestoFactura_section60, decimal? ImpuestoFactura_section61,
-        string ImpuestoFactura_section62, string ImpuestoFactura_section63);
+    record ImpuestoFactura(string Empgrupo_cod, string Emp_cod, string Cfivatimpu_cod,
+        string Cfivatimpu_des, string Cfivatip_cod, string Cfivatip_des, decimal I_basmonemp,
+        decimal Pj_iva, decimal I_ivamonemp, decimal? I_basmonext, decimal? I_ivamonext,
+        string Causa_e_sii, string Tipo_n_exenta_sii);
 
-    record PedidoAlbaran(string PedidoAlbaran_section1, string PedidoAlbaran_section2, string PedidoAlbaran_section64, int PedidoAlbaran_section5,
-        DateOnly PedidoAlbaran_section39, int PedidoAlbaran_section11, string PedidoAlbaran_section11A);
+    record PedidoAlbaran(string Empgrupo_cod, string Emp_cod, string Ggpedtip_cod, int N_pedido,
+        DateOnly F_ped, int Ggclipr_cod, string Ggclipr_nom);
 
-    record Pedido(string Pedido_section1, string Pedido_section2, string Pedido_section13, int Pedido_section5, string Pedido_section6,
-        string Pedido_section9, string Pedido_section9A, int Pedido_section11, string Pedido_section11A, DateOnly Pedido_section39,
-        string Pedido_section29, string Pedido_section29A, string Pedido_section50, string Pedido_section50A, DateOnly Pedido_section80);
+    record Pedido(string Empgrupo_cod, string Emp_cod, string Ggpedtip_cod, int N_pedido, string Su_ref_ped,
+        string Rsocial_cod, string Rsocial_nom, int Ggclipr_cod, string Ggclipr_nom, DateOnly F_ped,
+        string Ggestado_cod, string Ggestado_des, string Usrnom_cre, string Usrnom_nom, DateOnly Fecha_mod);
 
     record Empresa(string Empgrupo_cod, string Emp_cod, string Cif);
 
-    record Clasificacion(string Clasificacion_section12, string Clasificacion_section12A, string Clasificacion_section13,
-        string Clasificacion_section13A, string Clasificacion_section14, int Clasificacion_section11, string Clasificacion_section11A);
+    record Clasificacion(string Ggclatip_cod, string Ggclatip_des, string Ggclasif_cod,
+        string Ggclasif_des, string Valor, int Ggclipr_cod, string Ggclipr_nom);
 
     record FacturaNueva(string Correcto, string Factutipo_cod, int N_factura);
 
